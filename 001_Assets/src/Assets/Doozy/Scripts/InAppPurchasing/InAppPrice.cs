@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class InAppPrice : MonoBehaviour {
+	public InAppRef inapp;
+	public Text txt;
+    public AdvancedButton btn;
+
+	void Start() {
+        btn.OnClick.AddListener(() => {
+            Debug.Log("BUY " + inapp );
+			inapp.BuyFeature( "BUY" );
+		});
+	}
+
+	void OnEnable() {
+		txt.text = inapp.prop.price;
+	}
+}

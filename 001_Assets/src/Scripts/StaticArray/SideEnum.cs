@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Monsters{
+	public enum SideEnum{
+		Center,
+		Left,
+		Right
+	}
+	
+}
