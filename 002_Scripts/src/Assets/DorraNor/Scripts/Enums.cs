@@ -5,41 +5,44 @@ namespace UnityEngine
   // Align Types
   public enum AlignHorizontalEnum
   {
-    AlignLeft   = 0,
-    AlignRight  = 1,
-    AlignCenter = 2
+    Left   = 0,
+    Right  = 1,
+    Center = 2
   }
 
   // Vertical align types
   public enum AlignVerticalEnum
   {
-    AlignTop    = 0,
-    AlignBottom = 1,
-    AlignMiddle = 2
+    Top    = 0,
+    Bottom = 1,
+    Middle = 2,
+    Center = 2
   }
 
   // Rotation types
   public enum RotateEnum
   {
-    RotateNone    = 0,
-    Rotate90      = 1,
-    Rotate180     = 2,
-    Rotate270     = 3
+    Clock_0   = 0,
+    Clock_90  = 1,
+    Clock_180 = 2,
+    Clock_270 = 3
   }
 
   // Size Types
   public enum SizeEnum
   {
-    SizeAutomatic = 0,
-    SizeFixed     = 1
+    Automatic = 0,
+    Fixed     = 1
   }
 
   // Side Flips
   public enum FlipEnum
   {
-    FlipNone     = 0,
-    FlipHorizontal = 1,
-    FlipVertical   = 2,
-    FlipBoth       = 3 //Horizontal + Vertical
+    None     = 0,
+    Horizontal = 1,
+    Flip_X     = 1,
+    Vertical   = 2,
+    Flip_Y     = 2,
+    Both       = 3 //Horizontal + Vertical
   }
 }

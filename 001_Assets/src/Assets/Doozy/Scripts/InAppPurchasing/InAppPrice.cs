@@ -7,7 +7,7 @@ public class InAppPrice : MonoBehaviour {
     public AdvancedButton btn;
 
 	void Start() {
-        btn.OnClick.AddListener(() => {
+        btn.onClick.AddListener(() => {
             Debug.Log("BUY " + inapp );
 			inapp.BuyFeature( "BUY" );
 		});
