@@ -29,6 +29,7 @@ public static partial class GameScene
 		Board();
 		Home();
 		Levels();
+		GoodJobPanel();
 		Keys(game);
 		Keys(ui);
 	}
@@ -443,7 +444,7 @@ public static partial class GameScene
 	static GameObject LevelButtonPrefab()
 	{
 		Transform prefabs = game.pref.transform.parent;
-		GameObject b = Ui("LevelButton", prefabs, 0, 0, 100, 100);
+		GameObject b = Ui("LevelButton", prefabs, 0, 0, 100, 100, false);
 		ButtonForSelector bs = b.AddComponent<ButtonForSelector>();
 		bs.baseImg = b.AddComponent<Image>();
 		b.AddComponent<AdvancedButton>().playSound = true;
@@ -470,5 +471,162 @@ public static partial class GameScene
 		TotalStarsTxt t = go.AddComponent<TotalStarsTxt>();
 		t.txt = Label("Count", go.transform, 0, 0);
 		return t;
+	}
+}
+
+public static partial class GameScene
+{
+	static myCollection collection;
+	static MoveTo galleryMoveTo;
+
+	static PopMonster Monster(string name, Transform parent, float x, float y, float w, float h, bool gallery = false)
+	{
+		GameObject go = Ui(name, parent, x, y, w, h);
+		PopMonster p = go.AddComponent<PopMonster>();
+		p.MonsterPlace = (RectTransform)go.transform;
+		p.gallery = gallery;
+		p.gOMonster = new GameObject("MonsterSpot");
+		p.gOMonster.transform.SetParent(go.transform, false);
+		return p;
+	}
+
+	/// <summary>The good-job panel: the machine's crack, the monster that pops out with its rays and
+	/// explosions, the level, the DNA coins flying to the counter, then next, retry and adopt.</summary>
+	static void GoodJobPanel()
+	{
+		Transform panel = ui.goodJobPanel.transform;
+		GoodJob gj = ui.goodJobPanel.AddComponent<GoodJob>();
+		ui.gjScript = data.gJ = gj;
+		gj.mTo = machinesMoveTo;
+		gj.crackle = new[] { Picture("Crackle0", panel, -60, 150, 200, 300), Picture("Crackle1", panel, 60, 150, 200, 300) };
+		foreach (Image c in gj.crackle) c.type = Image.Type.Filled;
+		gj.PopM = Monster("PopMonster", panel, 0, 150, 300, 300);
+		gj.PopM.rayon = Picture("Rays", gj.PopM.transform, 0, 0, 500, 500, false).gameObject;
+		gj.PopM.explo = Ui("Explosion", gj.PopM.transform, 0, 0).AddComponent<ParticleSystem>();
+		gj.PopM.explo2 = Ui("Explosion2", gj.PopM.transform, 0, 0).AddComponent<ParticleSystem>();
+		gj.PopM.explo3 = Ui("Explosion3", gj.PopM.transform, 0, 0).AddComponent<ParticleSystem>();
+		gj.titre = Label("Title", panel, 0, 400, "Good job!").gameObject;
+		gj.lvlandPackTxt = Label("LevelAndPack", panel, 0, 340);
+		gj.infoGoodJobPanel = Ui("Info", panel, 0, -150, 400, 100, false);
+		gj.adnTxt = Label("DnaWon", gj.infoGoodJobPanel.transform, -100, 0);
+		gj.AdnCoinsStartPos = Ui("CoinsStart", gj.infoGoodJobPanel.transform, -100, 0, 10, 10);
+		gj.AdnCoinsEndPos = Ui("CoinsEnd", panel, 220, 420, 10, 10);
+		gj.parentForAdn = Ui("Coins", panel, 0, 0, 10, 10);
+		gj.adnCounterScript = gj.AdnCoinsEndPos.AddComponent<AdnCounter>();
+		gj.adnCounterScript.txt = Label("DnaCounter", gj.AdnCoinsEndPos.transform, 0, 0);
+		GameObject coin = Picture("DnaCoin", game.pref.transform.parent, 0, 0, 30, 30).gameObject;
+		coin.AddComponent<AdnAnimGoodJob>();
+		gj.AdnCoins = coin;
+		gj.BtnGoodJobPanel = Ui("Buttons", panel, 0, -300, 600, 200, false);
+		Transform buttons = gj.BtnGoodJobPanel.transform;
+		GameObject next = MenuButton("NextLevel", buttons, 180, 0, EnumManager.UiPanel.none, EnumManager.UiButton.nextLvl);
+		MenuButton("Retry", buttons, -180, 0, EnumManager.UiPanel.none, EnumManager.UiButton.retry);
+		Button("Levels", buttons, 0, -100, ui.BackToLevel);
+		AdvancedButton adopt = Button("Adopt", buttons, 0, 0);
+		GameObject adopted = Label("Adopted", buttons, 0, 0, "Adopted!", false).gameObject;
+		AnimCurve pulse = next.AddComponent<AnimCurve>();
+		pulse.enabled = false;
+		Collection(adopt, adopted, pulse);
+		gj.myCol = collection;
+		AnimCurve adoptPulse = adopt.gameObject.AddComponent<AnimCurve>();
+		adoptPulse.enabled = false;
+		ui.TutoLabel.AdoptBtnAnim = adoptPulse;
+	}
+
+	/// <summary>The collection: myCollection (active from the start), its twelve jars (four free, four for a
+	/// video, four for sale), the gallery on its own MoveTo, the trash and their popups.</summary>
+	static void Collection(AdvancedButton adopt, GameObject adopted, AnimCurve pulse)
+	{
+		GameObject managers = ui.gameObject;
+		managers.AddComponent<UI>();
+		myCollection c = collection = managers.AddComponent<myCollection>();
+		c.saveMonster = adopt;
+		c.AdoptItBtn = adopt.gameObject;
+		c.AdoptComfirmed = adopted;
+		c.continuBtn = pulse;
+		c.Gj = ui.gjScript;
+		c.CollectionPanel = ui.collectionMonster;
+		c.trashPanel = ui.trashPanel;
+		c.galleryanel = ui.gallerypanel;
+
+		// the gallery: three jars side by side, the middle one on screen
+		Transform gallery = ui.gallerypanel.transform;
+		Transform jars = Ui("Jars", gallery, 0, 100, 640, 500).transform;
+		MoveTo g = galleryMoveTo = ui.gallery.AddComponent<MoveTo>();
+		g.gallery = true;
+		g.MyTime = 0.5f;
+		g.myCollec = c;
+		g.jar = new RectTransform[3];
+		g.monster = new PopMonster[3];
+		g.monsterName = new Text[3];
+		for (int i = 0; i < 3; i++)
+		{
+			RectTransform j = (RectTransform)Ui("GalleryJar" + i, jars, -640 + 640 * i, 0, 400, 500).transform;
+			g.jar[i] = j;
+			Ui("JarGlass", j, 0, 0, 400, 500).AddComponent<Animator>();
+			g.monster[i] = Monster("GalleryMonster", j, 0, -20, 300, 300, true);
+			g.monster[i].rectParent = (RectTransform)jars;
+			g.monster[i].rectJar = j;
+			g.monster[i].gameObject.AddComponent<Animator>();
+			g.monsterName[i] = Label("Name", j, 0, -260);
+		}
+		g.windows = g.jar;
+		g.liquidImg = new Image[3];
+		c.mTo = g;
+		c.next = Button("NextMonster", gallery, 260, 100);
+		c.prev = Button("PreviousMonster", gallery, -260, 100);
+		c.nextBtn = c.next.gameObject;
+		c.prevBtn = c.prev.gameObject;
+		ClickOnMonster click = ui.gallery.AddComponent<ClickOnMonster>();
+		click.mTo = g;
+		click.advBtn = Button("TapMonster", gallery, 0, 80);
+		click.advBtn2 = Button("TapJar", gallery, 0, 300);
+		Button("Remove", gallery, 200, -350, () => ui.removeMonsterPopUp.SetActive(true));
+		Button("Back", gallery, -260, 420, c.BackBtn);
+
+		// the trash: the monster thrown away, an animation that ends by calling myEvents.AnimationDone
+		c.monsterForTrash = Monster("TrashMonster", ui.trashPanel.transform, 0, 0, 300, 300);
+		Animator trash = ui.trashPanel.AddComponent<Animator>();
+		trash.clipLength = 2;
+		trash.clipEvents = new[] { "AnimationDone" };
+		myEvents ev = ui.trashPanel.AddComponent<myEvents>();
+		ev.mC = c;
+		ev.ani = g.monster[1].GetComponent<Animator>();
+		ev.ani2 = g.jar[1].GetComponentInChildren<Animator>(true);
+		c.anim = trash;
+
+		// the jars of the collection panel
+		Transform panel = ui.collectionMonster.transform;
+		c.jar = new EnumManager.CollectionMonster[12];
+		c.MyJar = new Jar[12];
+		for (int i = 0; i < 12; i++)
+		{
+			c.jar[i] = i < 4 ? EnumManager.CollectionMonster.empty : i < 8 ? EnumManager.CollectionMonster.lookVideo : EnumManager.CollectionMonster.BuyIt;
+			AdvancedButton b = Button("Jar" + i, panel, -225 + 150 * (i % 4), 250 - 200 * (i / 4));
+			Jar jar = c.MyJar[i] = b.gameObject.AddComponent<Jar>();
+			jar.mTo = g;
+			jar.img = Picture("Icon", b.transform, 0, 0, 60, 60);
+			jar.Txt = Label("Name", b.transform, 0, -70);
+			jar.myCreature = Monster("JarMonster", b.transform, 0, 0, 120, 160);
+			jar.spt = new[] { Art("jar_video"), Art("jar_buy") };
+			jar.price = Label("Price", b.transform, 0, -40).gameObject;
+			jar.ImgCoins = Picture("Coin", b.transform, -40, -40, 20, 20).gameObject;
+		}
+		Button("Back", panel, -260, 420, ui.BackToMyHome);
+
+		// the popups
+		Button("Close", ui.goTakeMonsterPopUp.transform, 0, -100, c.NoMonster);
+		Label("Text", ui.goTakeMonsterPopUp.transform, 0, 50, "Win a level to get a monster for this jar.");
+		Button("VideoForJar", ui.videoForJarPopUp.transform, 0, 0, c.VideoForJar);
+		Button("Close", ui.videoForJarPopUp.transform, 0, -100, c.NoVideo);
+		c.priceJarTxt = Label("Price", ui.adnForJarPopUp.transform, 0, 60);
+		Button("BuyJar", ui.adnForJarPopUp.transform, 0, 0, c.BuyJar);
+		Button("Close", ui.adnForJarPopUp.transform, 0, -100, c.Nobuy);
+		Label("Text", ui.noMoney.transform, 0, 50, "Not enough DNA.");
+		Button("Close", ui.noMoney.transform, 0, -100, () => ui.noMoney.SetActive(false));
+		c.removeMonsterBtn = Button("Yes", ui.removeMonsterPopUp.transform, -100, 0);
+		Button("No", ui.removeMonsterPopUp.transform, 100, 0, c.NoRemoveThisMonster);
+		Button("Yes", ui.MakeSpaceInCollect.transform, -100, 0, c.GotoRemoveMyMonster);
+		Button("No", ui.MakeSpaceInCollect.transform, 100, 0, c.GotoRemoveMyMonsterNo);
 	}
 }

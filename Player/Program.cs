@@ -61,7 +61,9 @@ public static class Program
 			case "key": Input.PressKey(rest); PlayerLoop.Frame(); break;
 			case "pause": PlayerLoop.Pause(true); break;
 			case "resume": PlayerLoop.Pause(false); break;
-			case "show": return Show(rest.Length > 0 ? Find(rest) : null);
+			case "show":
+				GameObject under = rest.Length > 0 ? Find(rest) : null;
+				return rest.Length > 0 && under == null ? "" : Show(under);
 			default: return "unknown command: " + w[0] + "\n";
 		}
 		return "";
@@ -69,10 +71,13 @@ public static class Program
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	/// <summary>The active object named NAME; NAME[i] is the i-th of several with that name.</summary>
 	public static GameObject Find(string name)
 	{
+		int index = 0, open = name.LastIndexOf('[');
+		if (name.EndsWith("]") && open > 0 && int.TryParse(name.Substring(open + 1, name.Length - open - 2), out index)) name = name.Substring(0, open);
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.name == name && t.gameObject.activeInHierarchy) return t.gameObject;
+			if (t.name == name && t.gameObject.activeInHierarchy && index-- == 0) return t.gameObject;
 		Console.WriteLine("no active object named " + name);
 		return null;
 	}

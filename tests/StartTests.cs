@@ -46,7 +46,9 @@ public class StartTests : TestPrefs
 	{
 		string first = Run("MonstersSample", null, "wait 1", "show");
 		Assert.Contains("  Body @(320,479.5) mesh=4v", first);
-		Assert.Contains("  Eyes @", first);
+		string[] parts = Program.Show(GameObject.Find("Monster")).Trim().Split('\n');
+		Assert.True(parts.Length > 2);
+		Assert.All(parts[1..], p => Assert.EndsWith(" mesh=4v", p));
 		GameObject before = GameObject.Find("Monster");
 		Program.Run("key space");
 		Program.Run("wait 1");

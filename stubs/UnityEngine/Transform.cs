@@ -17,12 +17,14 @@ namespace UnityEngine
 		internal void Take(Transform o)
 		{
 			_parent = o._parent; children = o.children;
-			m_LocalPosition = o.m_LocalPosition; m_LocalRotation = o.m_LocalRotation; m_LocalScale = o.m_LocalScale;
+			m_LocalRotation = o.m_LocalRotation; m_LocalScale = o.m_LocalScale;
+			LocalPos = o.m_LocalPosition;
 			if (_parent != null) _parent.children[_parent.children.IndexOf(o)] = this;
 			foreach (Transform c in children) c._parent = this;
 		}
 
-		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
+		public Vector3 localPosition { get { return LocalPos; } set { LocalPos = value; } }
+		internal virtual Vector3 LocalPos { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
@@ -73,10 +75,10 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		Vector3 ToParent(Vector3 p) { return m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p); }
+		Vector3 ToParent(Vector3 p) { return LocalPos + m_LocalRotation * Vector3.Scale(m_LocalScale, p); }
 		Vector3 FromParent(Vector3 p)
 		{
-			Vector3 v = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
+			Vector3 v = Quaternion.Inverse(m_LocalRotation) * (p - LocalPos);
 			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
 		}
 		public Vector3 TransformPoint(Vector3 p) { Vector3 v = ToParent(p); return _parent == null ? v : _parent.TransformPoint(v); }
@@ -85,8 +87,8 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get { return _parent == null ? m_LocalPosition : _parent.TransformPoint(m_LocalPosition); }
-			set { m_LocalPosition = _parent == null ? value : _parent.InverseTransformPoint(value); }
+			get { return _parent == null ? LocalPos : _parent.TransformPoint(LocalPos); }
+			set { LocalPos = _parent == null ? value : _parent.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
 		{
@@ -110,10 +112,17 @@ namespace UnityEngine
 		public Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		// as in Unity, a change of anchors or pivot keeps the anchored position
-		public Vector2 anchorMin { get { return m_AnchorMin; } set { Vector2 a = anchoredPosition; m_AnchorMin = value; anchoredPosition = a; } }
-		public Vector2 anchorMax { get { return m_AnchorMax; } set { Vector2 a = anchoredPosition; m_AnchorMax = value; anchoredPosition = a; } }
-		public Vector2 pivot { get { return m_Pivot; } set { Vector2 a = anchoredPosition; m_Pivot = value; anchoredPosition = a; } }
+		public Vector2 anchoredPosition;
+		public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
+		public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
+		public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
+
+		/// <summary>As in Unity's layout, the local position follows the anchors and the parent's size.</summary>
+		internal override Vector3 LocalPos
+		{
+			get { Vector2 v = anchoredPosition + AnchorPoint(); return new Vector3(v.x, v.y, m_LocalPosition.z); }
+			set { anchoredPosition = (Vector2)value - AnchorPoint(); m_LocalPosition.z = value.z; }
+		}
 
 		Vector2 ParentSize() { RectTransform p = parent as RectTransform; return p == null ? new Vector2(Screen.width, Screen.height) : p.rect.size; }
 		Vector2 AnchorPoint()
@@ -122,11 +131,6 @@ namespace UnityEngine
 			Vector2 ps = ParentSize(), pp = p == null ? Vector2.zero : p.pivot;
 			Vector2 a = new Vector2(Mathf.Lerp(anchorMin.x, anchorMax.x, pivot.x), Mathf.Lerp(anchorMin.y, anchorMax.y, pivot.y));
 			return Vector2.Scale(a - pp, ps);
-		}
-		public Vector2 anchoredPosition
-		{
-			get { return (Vector2)localPosition - AnchorPoint(); }
-			set { Vector2 v = value + AnchorPoint(); localPosition = new Vector3(v.x, v.y, localPosition.z); }
 		}
 		public Rect rect
 		{
