@@ -30,6 +30,8 @@ public static partial class GameScene
 		Home();
 		Levels();
 		GoodJobPanel();
+		Menus();
+		Decor();
 		Keys(game);
 		Keys(ui);
 	}
