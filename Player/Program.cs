@@ -87,7 +87,9 @@ public static class Program
 	static void Send<T>(GameObject go, Action<T> call)
 	{
 		foreach (Component c in go.GetComponents<Component>())
-			if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled)) call((T)(object)c);
+			if (c is T && (!(c is Behaviour) || ((Behaviour)c).isActiveAndEnabled))
+				try { call((T)(object)c); }
+				catch (Exception e) { PlayerLoop.exceptions++; Console.Error.WriteLine("Exception in " + c.GetType().Name + ": " + e); }
 	}
 
 	/// <summary>A finger pressed and lifted on the object: its pointer-down then its click handlers run.</summary>

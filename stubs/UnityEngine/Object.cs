@@ -139,12 +139,13 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive)
 		{
 			List<T> l = new List<T>();
-			Collect(transform, includeInactive, l);
+			Collect(transform, includeInactive, l, true);
 			return l.ToArray();
 		}
-		static void Collect<T>(Transform t, bool inactive, List<T> l)
+		// the object asked is searched itself, its children only while active (or includeInactive)
+		static void Collect<T>(Transform t, bool inactive, List<T> l, bool self = false)
 		{
-			if (!inactive && !t.gameObject.activeInHierarchy) return;
+			if (!self && !inactive && !t.gameObject.activeInHierarchy) return;
 			foreach (Component c in t.gameObject.components) if (c is T) l.Add((T)(object)c);
 			foreach (Transform ch in t.children.ToArray()) Collect(ch, inactive, l);
 		}
