@@ -5,14 +5,6 @@ using Xunit;
 // The monster collection: adopt, jars, gallery and trash, from the start.
 public class CollectionTests : TestPrefs
 {
-	static void Run(params string[] commands)
-	{
-		foreach (string c in commands) Program.Run(c);
-		Assert.Equal(0, PlayerLoop.exceptions);
-	}
-
-	static bool Active(string name) { return GameObject.Find(name) != null; }
-
 	static myCollection Collection { get { return Object.FindObjectOfType<myCollection>(); } }
 
 	/// <summary>A start with two monsters already kept, in the first two jars.</summary>
@@ -30,10 +22,8 @@ public class CollectionTests : TestPrefs
 	[Fact]
 	public void AdoptKeepsTheLevelsMonsterInTheFirstEmptyJar()
 	{
-		PlayerPrefs.SetString("level_done", ";1,1,1");
-		PlayerPrefs.SetString("currentLevel", "0,3");
-		Program.Start("Game", null);
-		Run("wait 1", "tap Play", "wait 1", "tap LevelButton(Clone)[3]", "wait 1", "key g", "wait 7", "tap Adopt", "wait 0.5");
+		StartAt(3);
+		Run("tap Play", "wait 1", "tap LevelButton(Clone)[3]", "wait 1", "key g", "wait 7", "tap Adopt", "wait 0.5");
 		int seed = Game.Instance.IdTypeOfMonster;
 		Assert.Equal(1, Data.I.collectMonsterSize.val);
 		Assert.Equal(seed, Data.I.collectMonster[0]);

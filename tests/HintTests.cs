@@ -4,29 +4,9 @@ using Xunit;
 // Cartridge levels, the hint and the two tutorial levels, from the start.
 public class HintTests : TestPrefs
 {
-	static void Run(params string[] commands)
-	{
-		foreach (string c in commands) Program.Run(c);
-		Assert.Equal(0, PlayerLoop.exceptions);
-	}
-
-	static void StartAt(int level)
-	{
-		if (level > 0)
-		{
-			string done = "";
-			for (int i = 0; i < level; i++) done += (i > 0 ? "," : "") + "1";
-			PlayerPrefs.SetString("level_done", ";" + done);
-			PlayerPrefs.SetString("currentLevel", "0," + level);
-			PlayerPrefs.Save();
-		}
-		Program.Start("Game", null);
-		Run("wait 1");
-	}
-
 	static string Shown(TextTuto tuto) { return System.Text.RegularExpressions.Regex.Replace(tuto.BoxTxt.text, "<[^>]+>", ""); }
 
-	static GameObject Active(string name) { return GameObject.Find(name); }
+	static GameObject Find(string name) { return GameObject.Find(name); }
 	static string P(Vector3 v) { return v.x + " " + v.y; }
 
 	static Vector3 Cell(int x, int y)
@@ -73,10 +53,10 @@ public class HintTests : TestPrefs
 		int moves = 0;
 		for (int i = 0; i < steps && !Active("GoodJobPanel"); i++)
 		{
-			GameObject next = Active("Next"), close = Active("Close");
-			if (next != null && Active("TutoBox") != null) { Run("tap Next", "wait 3"); continue; }
-			if (close != null && Active("TutoBox") != null) { Run("tap Close", "wait 3"); continue; }
-			GameObject hand = Active("Hand");
+			GameObject next = Find("Next"), close = Find("Close");
+			if (next != null && Active("TutoBox")) { Run("tap Next", "wait 3"); continue; }
+			if (close != null && Active("TutoBox")) { Run("tap Close", "wait 3"); continue; }
+			GameObject hand = Find("Hand");
 			if (hand == null) { Run("wait 0.5"); continue; }
 			Vector3 from = hand.transform.position;
 			string cartridge = "";

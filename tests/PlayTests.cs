@@ -5,24 +5,6 @@ using Xunit;
 // Pack 1 played from the start: the levels screen, a level won and saved, the good-job screen, time and pause.
 public class PlayTests : TestPrefs
 {
-	static void Run(params string[] commands)
-	{
-		foreach (string c in commands) Program.Run(c);
-		Assert.Equal(0, PlayerLoop.exceptions);
-	}
-
-	/// <summary>A new start with pack 1 played up to the given level (0-based), as a player would have left it.</summary>
-	static void StartAt(int level)
-	{
-		List<string> done = new List<string>();
-		for (int i = 0; i < level; i++) done.Add("1");
-		PlayerPrefs.SetString("level_done", ";" + string.Join(",", done));
-		PlayerPrefs.SetString("currentLevel", "0," + level);
-		PlayerPrefs.Save();
-		Program.Start("Game", null);
-		Run("wait 1");
-	}
-
 	static Slot At(int x, int y)
 	{
 		foreach (Slot s in Object.FindObjectsOfType<Slot>())
@@ -35,8 +17,6 @@ public class PlayTests : TestPrefs
 		Vector3 a = from.transform.position;
 		Run("down " + a.x + " " + a.y, "move " + (a.x + to.x) / 2 + " " + (a.y + to.y) / 2, "move " + to.x + " " + to.y, "up " + to.x + " " + to.y, "wait 0.1");
 	}
-
-	static bool Active(string name) { return GameObject.Find(name) != null; }
 
 	[Fact]
 	public void PlayStartsTheTutorialThenTheLevelsScreenShowsDoneCurrentAndLocked()

@@ -4,7 +4,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Every test keeps its preferences in a file of its own, away from the player's save.
+// Every test keeps its preferences in a file of its own, away from the player's save, and drives the Game
+// scene through the start's own commands.
 public abstract class TestPrefs
 {
 	protected TestPrefs()
@@ -12,5 +13,29 @@ public abstract class TestPrefs
 		PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "game-tests", GetType().Name + ".prefs");
 		PlayerPrefs.Reload();
 		PlayerPrefs.DeleteAll();
+	}
+
+	/// <summary>Runs the commands as the player types them; no script may have thrown.</summary>
+	protected static void Run(params string[] commands)
+	{
+		foreach (string c in commands) Program.Run(c);
+		Assert.Equal(0, PlayerLoop.exceptions);
+	}
+
+	protected static bool Active(string name) { return GameObject.Find(name) != null; }
+
+	/// <summary>A new start of the game with pack 1 played up to the given level (0-based).</summary>
+	protected static void StartAt(int level)
+	{
+		if (level > 0)
+		{
+			string done = "1";
+			for (int i = 1; i < level; i++) done += ",1";
+			PlayerPrefs.SetString("level_done", ";" + done);
+			PlayerPrefs.SetString("currentLevel", "0," + level);
+			PlayerPrefs.Save();
+		}
+		Program.Start("Game", null);
+		Run("wait 1");
 	}
 }
