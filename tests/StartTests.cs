@@ -5,25 +5,20 @@ using Xunit;
 // The start: each scene built and run on the touch commands, as the player types them.
 public class StartTests : TestPrefs
 {
-	static string Run(string scene, string arg, params string[] commands)
+	static string Scene(string scene, string arg, params string[] commands)
 	{
-		StringWriter output = new StringWriter();
-		TextWriter console = System.Console.Out;
-		System.Console.SetOut(output);
-		try
+		return Printed(() =>
 		{
 			Program.Start(scene, arg);
-			foreach (string c in commands) output.Write(Program.Run(c));
-		}
-		finally { System.Console.SetOut(console); }
-		Assert.Equal(0, PlayerLoop.exceptions);
-		return output.ToString();
+			foreach (string c in commands) System.Console.Write(Program.Run(c));
+			Assert.Equal(0, PlayerLoop.exceptions);
+		});
 	}
 
 	[Fact]
 	public void GameStartsOnTheHomePanelAndAsksToSignIn()
 	{
-		string shown = Run("Game", null, "wait 1", "show");
+		string shown = Scene("Game", null, "wait 1", "show");
 		Assert.Contains("signIn asked", shown);
 		Assert.Contains("HomePanel", shown);
 		Assert.Contains("  Play @", shown);
@@ -35,7 +30,7 @@ public class StartTests : TestPrefs
 	[Fact]
 	public void SolverTesterPrintsTheLevelAndItsSwaps()
 	{
-		string shown = Run("SolverTester", "2", "wait 0.1");
+		string shown = Scene("SolverTester", "2", "wait 0.1");
 		Level lvl = Engine.GetLevel(null, 2);
 		Assert.Contains(Solver.pr(lvl.map), shown);
 		Assert.EndsWith("\n" + Solver.solution(lvl.map).Count + "\n", shown);
@@ -44,14 +39,13 @@ public class StartTests : TestPrefs
 	[Fact]
 	public void MonstersSampleShowsAMonsterThenAnotherOnSpace()
 	{
-		string first = Run("MonstersSample", null, "wait 1", "show");
+		string first = Scene("MonstersSample", null, "wait 1", "show");
 		Assert.Contains("  Body @(320,479.5) mesh=4v", first);
 		string[] parts = Program.Show(GameObject.Find("Monster")).Trim().Split('\n');
 		Assert.True(parts.Length > 2);
 		Assert.All(parts[1..], p => Assert.EndsWith(" mesh=4v", p));
 		GameObject before = GameObject.Find("Monster");
-		Program.Run("key space");
-		Program.Run("wait 1");
+		Run("key space", "wait 1");
 		GameObject after = GameObject.Find("Monster");
 		Assert.False(before);
 		Assert.True(after);
@@ -61,12 +55,10 @@ public class StartTests : TestPrefs
 	[Fact]
 	public void PrototypeSwapsTwoCellsByADrag()
 	{
-		Run("Prototype", null, "wait 0.1");
+		Scene("Prototype", null, "wait 0.1");
 		Vector3 a = GameObject.Find("1 x 0").transform.position, b = GameObject.Find("2 x 1").transform.position;
-		Run2("down " + a.x + " " + a.y, "move " + (a.x + 50) + " " + (a.y + 60), "move " + b.x + " " + b.y, "up " + b.x + " " + b.y);
+		Run("down " + a.x + " " + a.y, "move " + (a.x + 50) + " " + (a.y + 60), "move " + b.x + " " + b.y, "up " + b.x + " " + b.y);
 		Assert.Equal(b, GameObject.Find("1 x 0").transform.position);
 		Assert.Equal(a, GameObject.Find("2 x 1").transform.position);
 	}
-
-	static void Run2(params string[] commands) { foreach (string c in commands) Program.Run(c); }
 }

@@ -24,8 +24,9 @@ public abstract class TestPrefs
 
 	protected static bool Active(string name) { return GameObject.Find(name) != null; }
 
-	/// <summary>A new start of the game with pack 1 played up to the given level (0-based).</summary>
-	protected static void StartAt(int level)
+	/// <summary>A new start of the game with pack 1 played up to the given level (0-based), so many levels won
+	/// and so much DNA.</summary>
+	protected static void StartAt(int level, int dna = 0, int won = 0)
 	{
 		if (level > 0)
 		{
@@ -33,9 +34,22 @@ public abstract class TestPrefs
 			for (int i = 1; i < level; i++) done += ",1";
 			PlayerPrefs.SetString("level_done", ";" + done);
 			PlayerPrefs.SetString("currentLevel", "0," + level);
-			PlayerPrefs.Save();
 		}
+		if (dna > 0) PlayerPrefs.SetInt("totalAdn", dna);
+		if (won > 0) PlayerPrefs.SetInt("leveldone", won);
+		PlayerPrefs.Save();
 		Program.Start("Game", null);
 		Run("wait 1");
+	}
+
+	/// <summary>What the run prints on the console.</summary>
+	protected static string Printed(System.Action run)
+	{
+		TextWriter old = System.Console.Out;
+		StringWriter w = new StringWriter();
+		System.Console.SetOut(w);
+		try { run(); }
+		finally { System.Console.SetOut(old); }
+		return w.ToString();
 	}
 }
