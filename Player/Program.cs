@@ -121,8 +121,10 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		Renderer r = t.GetComponent<Renderer>();
 		if (r != null && !r.enabled && t.childCount == 0) return; // shows nothing
-		Vector3 p = t.position;
-		sb.Append(new string(' ', depth * 2)).Append(t.name).Append(string.Format(CultureInfo.InvariantCulture, " @({0:0.#},{1:0.#})", p.x, p.y));
+		Vector3 p = t.position, s = t.localScale;
+		sb.Append(new string(' ', depth * 2)).Append(t.name).Append(string.Format(CultureInfo.InvariantCulture, p.z == 0 ? " @({0:0.#},{1:0.#})" : " @({0:0.#},{1:0.#},{2:0.#})", p.x, p.y, p.z));
+		if (t.eulerAngles.z != 0) sb.Append(string.Format(CultureInfo.InvariantCulture, " rot={0:0.#}", t.eulerAngles.z));
+		if (s.x != 1 || s.y != 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " scale=({0:0.##},{1:0.##})", s.x, s.y));
 		foreach (Component c in t.GetComponents<Component>())
 		{
 			if (c is Behaviour && !((Behaviour)c).enabled) sb.Append(" [" + c.GetType().Name + " off]");
@@ -130,10 +132,21 @@ public static class Program
 			UnityEngine.UI.Image img = c as UnityEngine.UI.Image;
 			if (img != null)
 				sb.Append(" image=" + (img.sprite == null ? "none" : img.sprite.name) + " " + Col(img.color) + (img.fillAmount < 1 ? string.Format(CultureInfo.InvariantCulture, " fill={0:0.##}", img.fillAmount) : ""));
+			if (img != null && img.m_Material != null)
+				foreach (var f in img.m_Material.floats) sb.Append(string.Format(CultureInfo.InvariantCulture, " {0}={1:0.##}", f.Key, f.Value));
+			UnityEngine.UI.RawImage raw = c as UnityEngine.UI.RawImage;
+			if (raw != null) sb.Append(string.Format(CultureInfo.InvariantCulture, " raw={0} uv=({1:0.##},{2:0.##})", raw.texture == null ? "none" : raw.texture.name, raw.uvRect.x, raw.uvRect.y));
+			UnityEngine.UI.ScrollRect scroll = c as UnityEngine.UI.ScrollRect;
+			if (scroll != null) sb.Append(string.Format(CultureInfo.InvariantCulture, " scroll=({0:0.##},{1:0.##})", scroll.normalizedPosition.x, scroll.normalizedPosition.y));
 			SpriteRenderer sr = c as SpriteRenderer;
 			if (sr != null) sb.Append(" sprite=" + (sr.sprite == null ? "none" : sr.sprite.name) + " " + Col(sr.color) + (sr.enabled ? "" : " [hidden]"));
 			MeshFilter mf = c as MeshFilter;
-			if (mf != null && mf.sharedMesh != null) sb.Append(" mesh=" + mf.sharedMesh.vertices.Length + "v");
+			if (mf != null && mf.sharedMesh != null)
+			{
+				Mesh m = mf.sharedMesh;
+				sb.Append(" mesh=" + m.vertices.Length + "v");
+				if (m.uv.Length > 0) sb.Append(string.Format(CultureInfo.InvariantCulture, " uv0=({0:0.##},{1:0.##})", m.uv[0].x, m.uv[0].y));
+			}
 		}
 		sb.Append('\n');
 		foreach (Transform ch in t) Show(ch, depth + 1, sb);

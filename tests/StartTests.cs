@@ -40,16 +40,16 @@ public class StartTests : TestPrefs
 	public void MonstersSampleShowsAMonsterThenAnotherOnSpace()
 	{
 		string first = Scene("MonstersSample", null, "wait 1", "show");
-		Assert.Contains("  Body @(320,479.5) mesh=4v", first);
+		Assert.Matches("\n  Body @\\(320,479.5[^\n]* mesh=4v", first);
 		string[] parts = Program.Show(GameObject.Find("Monster")).Trim().Split('\n');
 		Assert.True(parts.Length > 2);
-		Assert.All(parts[1..], p => Assert.EndsWith(" mesh=4v", p));
+		Assert.All(parts[1..], p => Assert.Contains(" mesh=4v", p));
 		GameObject before = GameObject.Find("Monster");
 		Run("key space", "wait 1");
 		GameObject after = GameObject.Find("Monster");
 		Assert.False(before);
 		Assert.True(after);
-		Assert.Contains("  Body @(320,479.5) mesh=4v", Program.Show(after));
+		Assert.Matches("\n  Body @\\(320,479.5[^\n]* mesh=4v", Program.Show(after));
 	}
 
 	[Fact]

@@ -69,7 +69,13 @@ namespace UnityEngine.UI
 		public Color color = Color.white;
 		public bool raycastTarget = true;
 		public Material m_Material;
-		public virtual Material material { get { return m_Material; } set { m_Material = value; } }
+		static Material defaultMaterial;
+		/// <summary>Like Unity's, an image without a material of its own draws with the default UI material.</summary>
+		public virtual Material material
+		{
+			get { return m_Material ?? defaultMaterial ?? (defaultMaterial = new Material(Shader.Find("UI/Default"))); }
+			set { m_Material = value; }
+		}
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 		protected virtual void OnFillVBO(List<UIVertex> vbo) { }
 		protected virtual void OnPopulateMesh(Mesh m) { }
@@ -109,9 +115,23 @@ namespace UnityEngine.UI
 	{
 		public RectTransform content;
 		public bool horizontal, vertical = true;
-		public Vector2 normalizedPosition;
-		public float horizontalNormalizedPosition { get { return normalizedPosition.x; } set { normalizedPosition.x = value; } }
-		public float verticalNormalizedPosition { get { return normalizedPosition.y; } set { normalizedPosition.y = value; } }
+		[SerializeField] Vector2 m_Position = new Vector2(0, 1);
+		public float horizontalNormalizedPosition { get { return m_Position.x; } set { SetPosition(0, value); } }
+		public float verticalNormalizedPosition { get { return m_Position.y; } set { SetPosition(1, value); } }
+		public Vector2 normalizedPosition { get { return m_Position; } set { SetPosition(0, value.x); SetPosition(1, value.y); } }
+
+		/// <summary>Moves the content on one axis: at 0 its bottom (left) is at the view's, at 1 its top (right).</summary>
+		void SetPosition(int axis, float value)
+		{
+			m_Position[axis] = value;
+			if (content == null) return;
+			Rect view = ((RectTransform)transform).rect, c = content.rect;
+			float hidden = c.size[axis] - view.size[axis];
+			float min = (axis == 0 ? view.xMin : view.yMin) - value * hidden;
+			Vector3 p = content.localPosition;
+			p[axis] = min - (axis == 0 ? c.xMin : c.yMin);
+			content.localPosition = p;
+		}
 	}
 
 	public class Button : MonoBehaviour, IPointerClickHandler

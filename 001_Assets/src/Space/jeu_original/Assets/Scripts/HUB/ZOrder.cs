@@ -22,7 +22,7 @@ public class ZOrder : MonoBehaviour {
 			{
 				Parent.transform.GetChild(i).gameObject.transform.localPosition = new Vector3(Parent.transform.GetChild(i).gameObject.transform.localPosition.x,
 			                                                                              Parent.transform.GetChild(i).gameObject.transform.localPosition.y,
-			                                                                              Parent.transform.GetChild(i).gameObject.transform.localPosition.z + newOrder);
+			                                                                              Parent.transform.GetChild(i).gameObject.transform.localPosition.z + newOrder - saveParantOrder);
 			}
 
 			saveParantOrder = Parent.origine.z;
