@@ -71,7 +71,6 @@ namespace UnityEngine
 				else if (c.frame <= Time.frameCount && Time.time >= c.waitUntil) Step(c);
 			foreach (var i in invokes.ToArray())
 				if (i.Key <= Time.time) { invokes.Remove(i); if (!i.Value.Key.destroyed) Call(i.Value.Key, i.Value.Value); }
-			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "LateUpdate");
 			foreach (var d in destroys.ToArray())
 				if (d.Key <= Time.time) { destroys.Remove(d); if (!d.Value.destroyed) DestroyNow(d.Value); }
 			Input.EndFrame();
