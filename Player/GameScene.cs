@@ -1,6 +1,7 @@
 // The Game scene, built as the editor held it: the board (Game and its prefabs), the UI canvas with every
 // panel that UIManager names, Data with its preferences and in-app products, and the sound manager.
-// Screen and world are the same space (640 x 960): the canvas is centred at (320, 480).
+// The canvas is a Screen Space - Camera canvas: centred on the camera, 640 x 960 pixels at the camera's scale;
+// the board is laid out in the same units.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -16,12 +17,12 @@ public static partial class GameScene
 
 	public static void Build()
 	{
-		new GameObject("Main Camera").AddComponent<Camera>();
 		GameObject managers = new GameObject("Managers");
 		data = managers.AddComponent<Data>();
 		ui = managers.AddComponent<UIManager>();
 		game = new GameObject("Game").AddComponent<Game>();
-		canvas = Ui("Canvas", null, 320, 480, 640, 960).transform;
+		canvas = Ui("Canvas", null, 0, 0, 640, 960).transform;
+		canvas.localScale = Vector3.one * (2 * Camera.main.orthographicSize / Screen.height);
 		Sound(managers);
 		Preferences();
 		Engine.Initialize();
@@ -193,7 +194,8 @@ public static partial class GameScene
 		game._blue = new Color(0.2f, 0.5f, 1f);
 		game._red = new Color(1f, 0.2f, 0.2f);
 		GameObject board = new GameObject("Board");
-		board.transform.position = new Vector3(320, 540, 0);
+		board.transform.position = canvas.TransformPoint(new Vector3(0, 60, 0));
+		board.transform.localScale = canvas.localScale;
 		game.areaMC = (RectTransform)Ui("Area", board.transform, 0, 0, 560, 520).transform;
 		game.root = new GameObject("root").transform;
 		game.root.SetParent(board.transform, false);
@@ -563,10 +565,14 @@ public static partial class GameScene
 		g.monsterName = new Text[3];
 		for (int i = 0; i < 3; i++)
 		{
-			RectTransform j = (RectTransform)Ui("GalleryJar" + i, jars, -640 + 640 * i, 0, 400, 500).transform;
+			RectTransform j = (RectTransform)Ui("GalleryJar" + i, jars, -640 + 640 * i, 0, 0, 0).transform;
+			j.anchorMin = new Vector2(0.1875f, 0);
+			j.anchorMax = new Vector2(0.8125f, 1);
 			g.jar[i] = j;
 			Ui("JarGlass", j, 0, 0, 400, 500).AddComponent<Animator>();
-			g.monster[i] = Monster("GalleryMonster", j, 0, -20, 300, 300, true);
+			g.monster[i] = Monster("GalleryMonster", j, 0, -20, 0, 0, true);
+			g.monster[i].MonsterPlace.anchorMin = new Vector2(0.125f, 0.2f);
+			g.monster[i].MonsterPlace.anchorMax = new Vector2(0.875f, 0.8f);
 			g.monster[i].rectParent = (RectTransform)jars;
 			g.monster[i].rectJar = j;
 			g.monster[i].gameObject.AddComponent<Animator>();

@@ -82,7 +82,9 @@ public static class Program
 		return null;
 	}
 
-	static PointerEventData Pointer(GameObject go) { return new PointerEventData { position = go.transform.position, pointerPress = go }; }
+	static Vector3 OnScreen(Transform t) { return Camera.main.WorldToScreenPoint(t.position); }
+
+	static PointerEventData Pointer(GameObject go) { return new PointerEventData { position = OnScreen(go.transform), pointerPress = go }; }
 
 	static void Send<T>(GameObject go, Action<T> call)
 	{
@@ -96,7 +98,7 @@ public static class Program
 	public static void Tap(GameObject go)
 	{
 		if (go == null) { PlayerLoop.Frame(); return; }
-		Vector3 p = go.transform.position;
+		Vector3 p = OnScreen(go.transform);
 		Input.Press(p.x, p.y);
 		Send<IPointerDownHandler>(go, h => h.OnPointerDown(Pointer(go)));
 		PlayerLoop.Frame();
@@ -121,8 +123,8 @@ public static class Program
 		if (!t.gameObject.activeInHierarchy) return;
 		Renderer r = t.GetComponent<Renderer>();
 		if (r != null && !r.enabled && t.childCount == 0) return; // shows nothing
-		Vector3 p = t.position, s = t.localScale;
-		sb.Append(new string(' ', depth * 2)).Append(t.name).Append(string.Format(CultureInfo.InvariantCulture, p.z == 0 ? " @({0:0.#},{1:0.#})" : " @({0:0.#},{1:0.#},{2:0.#})", p.x, p.y, p.z));
+		Vector3 p = OnScreen(t), s = t.localScale;
+		sb.Append(new string(' ', depth * 2)).Append(t.name).Append(string.Format(CultureInfo.InvariantCulture, t.position.z == 0 ? " @({0:0.#},{1:0.#})" : " @({0:0.#},{1:0.#},{2:0.###})", p.x, p.y, t.position.z));
 		if (t.eulerAngles.z != 0) sb.Append(string.Format(CultureInfo.InvariantCulture, " rot={0:0.#}", t.eulerAngles.z));
 		if (s.x != 1 || s.y != 1) sb.Append(string.Format(CultureInfo.InvariantCulture, " scale=({0:0.##},{1:0.##})", s.x, s.y));
 		foreach (Component c in t.GetComponents<Component>())

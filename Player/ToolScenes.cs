@@ -4,12 +4,9 @@ using UnityEngine;
 
 public static class ToolScenes
 {
-	static void Camera() { new GameObject("Main Camera").AddComponent<UnityEngine.Camera>(); }
-
 	/// <summary>SolverTester with its level set and its "avance" box ticked: it prints that level and its solution.</summary>
 	public static void SolverTester(int level)
 	{
-		Camera();
 		SolverTester t = new GameObject("SolverTester").AddComponent<SolverTester>();
 		t.level = level;
 		t.avance = true;
@@ -17,14 +14,17 @@ public static class ToolScenes
 
 	public static void MonstersSample()
 	{
-		Camera();
+		// its camera shows the 640 x 960 pixels around the point where the sample puts the monster
+		GameObject cam = new GameObject("Main Camera");
+		cam.transform.position = new Vector3(320, 480, -10);
+		cam.AddComponent<Camera>().orthographicSize = 480;
 		new GameObject("MonstersSample").AddComponent<MonstersSample>();
 	}
 
-	/// <summary>The board prototype: a 4 x 5 grid of cells, each a sprite with a 1 x 1 box, in a 600 x 800 area.</summary>
+	/// <summary>The board prototype: a 4 x 5 grid of cells, each a sprite with a 1 x 1 box, in a 6 x 8 area at the
+	/// centre of the world (the camera shows 6.4 x 9.6).</summary>
 	public static void Prototype()
 	{
-		Camera();
 		GameObject slot = new GameObject("Slot");
 		slot.SetActive(false);
 		Slot s = slot.AddComponent<Slot>();
@@ -32,12 +32,11 @@ public static class ToolScenes
 		s.spritBody = slot.AddComponent<SpriteRenderer>();
 		s.myBoxColl = slot.AddComponent<BoxCollider2D>();
 		GameObject board = new GameObject("Board");
-		board.transform.position = new Vector3(320, 480, 0);
 		GameObject root = new GameObject("root");
 		root.transform.SetParent(board.transform, false);
 		RectTransform area = new GameObject("area", typeof(RectTransform)).GetComponent<RectTransform>();
 		area.SetParent(board.transform, false);
-		area.sizeDelta = new Vector2(600, 800);
+		area.sizeDelta = new Vector2(6, 8);
 		main m = new GameObject("main").AddComponent<main>();
 		m.cols = 4;
 		m.rows = 5;

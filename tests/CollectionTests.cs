@@ -80,6 +80,8 @@ public class CollectionTests : TestPrefs
 		Run("tap PreviousMonster", "wait 1");
 		Assert.Equal(0, g.indexMove);
 		Assert.Equal(Collection.GiveMeaName(0), g.monsterName[1].text);
+		Assert.Equal(320, Camera.main.WorldToScreenPoint(g.jar[1].position).x, 1);
+		Assert.True(g.monster[1].gOMonster.transform.localScale.x > 0);
 		Assert.False(Active("PreviousMonster"));
 		Run("tap PreviousMonster", "wait 1");
 		Assert.Equal(0, g.indexMove);

@@ -52,11 +52,11 @@ public class DecorTests : TestPrefs
 		Assert.True(machines.localScale.x < 1);
 		Assert.InRange(UIManager.Instance.BgMachine.GetComponent<RawImage>().uvRect.x, 0.1f, 0.9f);
 		Run("wait 0.5");
-		Assert.Equal(new Vector3(320, 630, 0), next.position);
+		Assert.Equal(new Vector3(0, 1.5f, 0), next.position);
 		Assert.Equal(Vector3.one, machines.localScale);
-		Assert.Equal(new Vector3(320, 380, 0), list.position);
+		Assert.Equal(new Vector3(0, -1, 0), list.position);
 		Run("tap ZoomPrevious", "wait 1");
-		Assert.Equal(new Vector3(320, 630, 0), first.position);
+		Assert.Equal(new Vector3(0, 1.5f, 0), first.position);
 	}
 
 	[Fact]
@@ -130,11 +130,11 @@ public class DecorTests : TestPrefs
 		Slot s = Object.FindObjectsOfType<ZOrder>().Select(z => z.Parent).First(p => p.playableCreature && p.myRoot == Game.Instance.root);
 		Transform body = s.BodyGo.transform;
 		float z = body.localPosition.z;
-		Vector3 p = s.transform.position;
-		Run("down " + p.x + " " + p.y, "move " + (p.x + 10) + " " + p.y, "wait 0.1");
+		Vector3 p = s.transform.position, right = p + new Vector3(0.1f, 0, 0);
+		Run("down " + P(p), "move " + P(right), "wait 0.1");
 		Assert.Equal(-4, s.origine.z);
 		Assert.Equal(z - 1, body.localPosition.z);
-		Run("up " + (p.x + 10) + " " + p.y, "wait 0.1");
+		Run("up " + P(right), "wait 0.1");
 		Assert.Equal(z, body.localPosition.z);
 	}
 
@@ -145,11 +145,11 @@ public class DecorTests : TestPrefs
 	{
 		StartAt(1, 7);
 		Transform count = UIManager.Instance.homePanel.GetComponentInChildren<TotalStarsTxt>().txt.transform;
-		Assert.Equal(1.8f, count.lossyScale.x, 3);
+		Assert.Equal(0.018f, count.lossyScale.x, 5);
 		count.parent.localScale = new Vector3(2, 2, 1);
 		count.localPosition = new Vector3(30, 30, 0);
 		Run("wait 0.1");
-		Assert.Equal(1.8f, count.lossyScale.x, 3);
+		Assert.Equal(0.018f, count.lossyScale.x, 5);
 		Assert.Equal(Vector3.zero, count.localPosition);
 		Assert.Contains("Count @(540,900) scale=(0.9,0.9) text=\"7\"", Program.Show(count.parent.gameObject));
 	}

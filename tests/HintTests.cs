@@ -7,7 +7,6 @@ public class HintTests : TestPrefs
 	static string Shown(TextTuto tuto) { return System.Text.RegularExpressions.Regex.Replace(tuto.BoxTxt.text, "<[^>]+>", ""); }
 
 	static GameObject Find(string name) { return GameObject.Find(name); }
-	static string P(Vector3 v) { return v.x + " " + v.y; }
 
 	static Vector3 Cell(int x, int y)
 	{
@@ -61,11 +60,11 @@ public class HintTests : TestPrefs
 			Vector3 from = hand.transform.position;
 			string cartridge = "";
 			for (int c = 0; c < 7; c++)
-				if (g.flubyCartouche[c].activeInHierarchy && Vector2.Distance(g.flubyCartouche[c].transform.position, from) < 1) cartridge = " Cartridge" + c;
+				if (g.flubyCartouche[c].activeInHierarchy && Vector2.Distance(g.flubyCartouche[c].transform.position, from) < 0.01f) cartridge = " Cartridge" + c;
 			Run("down " + P(from) + cartridge, "wait 0.1");
 			GameObject glow = null;
 			foreach (Transform t in Object.FindObjectsOfType<Transform>())
-				if (t.name == "HintColor" && t.gameObject.activeInHierarchy && Vector2.Distance(t.position, from) > 1) glow = t.gameObject;
+				if (t.name == "HintColor" && t.gameObject.activeInHierarchy && Vector2.Distance(t.position, from) > 0.01f) glow = t.gameObject;
 			Assert.NotNull(glow);
 			Run("move " + P(glow.transform.position), "up " + P(glow.transform.position), "wait 1");
 			moves++;

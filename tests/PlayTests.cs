@@ -15,7 +15,7 @@ public class PlayTests : TestPrefs
 	static void Drag(Slot from, Vector3 to)
 	{
 		Vector3 a = from.transform.position;
-		Run("down " + a.x + " " + a.y, "move " + (a.x + to.x) / 2 + " " + (a.y + to.y) / 2, "move " + to.x + " " + to.y, "up " + to.x + " " + to.y, "wait 0.1");
+		Run("down " + P(a), "move " + P((a + to) / 2), "move " + P(to), "up " + P(to), "wait 0.1");
 	}
 
 	[Fact]
@@ -56,7 +56,7 @@ public class PlayTests : TestPrefs
 		Run("tap Play", "wait 1", "tap LevelButton(Clone)[2]", "wait 1");
 		Slot two = At(3, 0);
 		Vector3 home = two.transform.position;
-		Drag(two, new Vector3(20, 20, 0));
+		Drag(two, Camera.main.ScreenToWorldPoint(new Vector3(20, 20, 10)));
 		Assert.Equal(home, two.transform.position);
 		Assert.Equal(Game.Instance._red, two.spritConnect.color);
 		SolveLevel3();
@@ -94,6 +94,7 @@ public class PlayTests : TestPrefs
 		Assert.True(gj.mTo.machineBrokenImg[1].enabled);
 		Assert.True(gj.PopM.gOMonster.activeInHierarchy);
 		Assert.Contains("Body @", Program.Show(gj.PopM.gOMonster));
+		Assert.True(gj.PopM.gOMonster.transform.localScale.x > 0);
 		Assert.Contains("L 1-3", Program.Show(GameObject.Find("GoodJobPanel")));
 		Run("wait 4");
 		Assert.Equal("3", gj.adnCounterScript.txt.text);

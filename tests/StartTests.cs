@@ -57,7 +57,7 @@ public class StartTests : TestPrefs
 	{
 		Scene("Prototype", null, "wait 0.1");
 		Vector3 a = GameObject.Find("1 x 0").transform.position, b = GameObject.Find("2 x 1").transform.position;
-		Run("down " + a.x + " " + a.y, "move " + (a.x + 50) + " " + (a.y + 60), "move " + b.x + " " + b.y, "up " + b.x + " " + b.y);
+		Run("down " + P(a), "move " + P(a + new Vector3(0.5f, 0.6f, 0)), "move " + P(b), "up " + P(b));
 		Assert.Equal(b, GameObject.Find("1 x 0").transform.position);
 		Assert.Equal(a, GameObject.Find("2 x 1").transform.position);
 	}

@@ -22,6 +22,13 @@ public abstract class TestPrefs
 		Assert.Equal(0, PlayerLoop.exceptions);
 	}
 
+	/// <summary>Where a world point is on the screen, as the input commands take it: "x y".</summary>
+	protected static string P(Vector3 world)
+	{
+		Vector3 s = Camera.main.WorldToScreenPoint(world);
+		return s.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + s.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
+
 	protected static bool Active(string name) { return GameObject.Find(name) != null; }
 
 	/// <summary>A new start of the game with pack 1 played up to the given level (0-based), so many levels won

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's device side: Input (one touch as mouse button 0, keys), Screen (640 x 960),
-// an orthographic Camera where a screen point is the same world point, Physics2D over BoxCollider2D boxes,
+// an orthographic Camera at (0, 0, -10) showing 100 pixels a world unit, Physics2D over BoxCollider2D boxes,
 // PlayerPrefs kept in a file, Application, Debug, Gizmos, Animator and ParticleSystem.
 using System;
 using System.Collections.Generic;
@@ -46,17 +46,41 @@ namespace UnityEngine
 		public static int height { get { return 960; } }
 	}
 
+	/// <summary>An orthographic camera looking along z; a screen pixel is 2 * orthographicSize / Screen.height
+	/// world units, the screen's centre is the camera's position, a screen point's z its distance in front.</summary>
 	public class Camera : Behaviour
 	{
 		internal static Camera _main;
-		public static Camera main { get { if (_main == null) _main = FindObjectOfType<Camera>() ?? new GameObject("Main Camera").AddComponent<Camera>(); return _main; } }
+		public static Camera main
+		{
+			get
+			{
+				if (_main != null) return _main;
+				_main = FindObjectOfType<Camera>();
+				if (_main == null)
+				{
+					GameObject go = new GameObject("Main Camera");
+					go.transform.position = new Vector3(0, 0, -10);
+					_main = go.AddComponent<Camera>();
+				}
+				return _main;
+			}
+		}
 		public bool orthographic = true;
-		public float orthographicSize = 480;
+		public float orthographicSize = 4.8f;
 		public RenderTexture targetTexture;
-		public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
-		public Vector3 WorldToScreenPoint(Vector3 p) { return p; }
-		public Vector3 WorldToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-		public Vector3 ViewportToWorldPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
+		float Unit { get { return 2 * orthographicSize / Screen.height; } }
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			Vector3 c = transform.position;
+			return new Vector3(c.x + (p.x - Screen.width / 2f) * Unit, c.y + (p.y - Screen.height / 2f) * Unit, c.z + p.z);
+		}
+		public Vector3 WorldToScreenPoint(Vector3 p)
+		{
+			Vector3 c = transform.position;
+			return new Vector3((p.x - c.x) / Unit + Screen.width / 2f, (p.y - c.y) / Unit + Screen.height / 2f, p.z - c.z);
+		}
+		public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
 	}
 	public class RenderTexture : Texture { }
 
@@ -155,7 +179,10 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string persistentDataPath { get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MonsterPuzzle"); } }
+		public static string persistentDataPath
+		{
+			get { return Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "MonsterPuzzle")).FullName; }
+		}
 		public static string dataPath { get { return persistentDataPath; } }
 		public static int targetFrameRate = 60;
 		public static bool isMobilePlatform { get { return true; } }

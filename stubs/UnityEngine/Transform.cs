@@ -117,7 +117,8 @@ namespace UnityEngine
 		public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
 		public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
 
-		/// <summary>As in Unity's layout, the local position follows the anchors and the parent's size.</summary>
+		/// <summary>As in Unity's layout, the local position follows the anchors and the parent's size; under no
+		/// RectTransform it is the position given.</summary>
 		internal override Vector3 LocalPos
 		{
 			get { Vector2 v = anchoredPosition + AnchorPoint(); return new Vector3(v.x, v.y, m_LocalPosition.z); }
@@ -128,7 +129,8 @@ namespace UnityEngine
 		Vector2 AnchorPoint()
 		{
 			RectTransform p = parent as RectTransform;
-			Vector2 ps = ParentSize(), pp = p == null ? Vector2.zero : p.pivot;
+			if (p == null) return Vector2.zero;
+			Vector2 ps = ParentSize(), pp = p.pivot;
 			Vector2 a = new Vector2(Mathf.Lerp(anchorMin.x, anchorMax.x, pivot.x), Mathf.Lerp(anchorMin.y, anchorMax.y, pivot.y));
 			return Vector2.Scale(a - pp, ps);
 		}

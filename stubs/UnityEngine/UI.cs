@@ -99,7 +99,8 @@ namespace UnityEngine.UI
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
 		public Type type;
-		public float fillAmount = 1;
+		float m_FillAmount = 1;
+		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 		public bool preserveAspect;
 	}
 
