@@ -620,12 +620,13 @@ public static partial class GameScene
 			jar.price = Label("Price", b.transform, 0, -40).gameObject;
 			jar.ImgCoins = Picture("Coin", b.transform, -40, -40, 20, 20).gameObject;
 		}
-		Button("Back", panel, -260, 420, ui.BackToMyHome);
+		Button("Back", panel, -260, 420, c.BackBtn);
+		ui.homePanel.transform.Find("Collection").GetComponent<AdvancedButton>().onClick.AddListener(c.comeToSelector);
 
 		// the popups
 		Button("Close", ui.goTakeMonsterPopUp.transform, 0, -100, c.NoMonster);
 		Label("Text", ui.goTakeMonsterPopUp.transform, 0, 50, "Win a level to get a monster for this jar.");
-		Button("VideoForJar", ui.videoForJarPopUp.transform, 0, 0, c.VideoForJar);
+		Button("VideoForJar", ui.videoForJarPopUp.transform, 0, 0, c.VideoForJar).onClick.AddListener(c.NoVideo);
 		Button("Close", ui.videoForJarPopUp.transform, 0, -100, c.NoVideo);
 		c.priceJarTxt = Label("Price", ui.adnForJarPopUp.transform, 0, 60);
 		Button("BuyJar", ui.adnForJarPopUp.transform, 0, 0, c.BuyJar);
@@ -634,7 +635,7 @@ public static partial class GameScene
 		Button("Close", ui.noMoney.transform, 0, -100, () => ui.noMoney.SetActive(false));
 		c.removeMonsterBtn = Button("Yes", ui.removeMonsterPopUp.transform, -100, 0);
 		Button("No", ui.removeMonsterPopUp.transform, 100, 0, c.NoRemoveThisMonster);
-		Button("Yes", ui.MakeSpaceInCollect.transform, -100, 0, c.GotoRemoveMyMonster);
+		Button("Yes", ui.MakeSpaceInCollect.transform, -100, 0, c.GotoRemoveMyMonster).onClick.AddListener(c.comeToGoodJob);
 		Button("No", ui.MakeSpaceInCollect.transform, 100, 0, c.GotoRemoveMyMonsterNo);
 	}
 }

@@ -41,6 +41,30 @@ public class CollectionTests : TestPrefs
 	}
 
 	[Fact]
+	public void AFullCollectionAsksToMakeSpaceThenAdoptsInTheFreedJar()
+	{
+		PlayerPrefs.SetString("collectMonster", "11,22,33,44");
+		PlayerPrefs.SetInt("collectMonsterSize", 4);
+		PlayerPrefs.SetString("jar", "2,2,2,2");
+		StartAt(3);
+		Run("tap Play", "wait 1", "tap LevelButton(Clone)[3]", "wait 1", "key g", "wait 7", "tap Adopt", "wait 0.5");
+		Assert.True(Active("MakeSpaceInCollect"));
+		Run("tap No");
+		Assert.False(Active("MakeSpaceInCollect"));
+		Run("tap Adopt", "wait 0.5", "tap Yes", "wait 1");
+		Assert.True(Active("CollectionPanel"));
+		Run("tap Jar0", "wait 1", "tap Remove", "wait 0.2", "tap Yes", "wait 3", "tap Back", "wait 1");
+		Assert.True(Active("GoodJobPanel"));
+		Run("tap Adopt", "wait 0.5");
+		int seed = Game.Instance.IdTypeOfMonster;
+
+		PlayerPrefs.Reload();
+		Program.Start("Game", null);
+		Assert.Equal(new[] { 22, 33, 44, seed }, Enumerable.Range(0, 4).Select(i => Data.I.collectMonster[i]));
+		Assert.Equal(2, Data.I.jar[0]);
+	}
+
+	[Fact]
 	public void JarsAreFreeThenForAVideoThenForSale()
 	{
 		Program.Start("Game", null);
@@ -54,6 +78,7 @@ public class CollectionTests : TestPrefs
 		Run("tap Close", "tap Jar4", "wait 0.2");
 		Assert.True(Active("VideoForJarPopUp"));
 		Run("tap VideoForJar", "wait 0.2");
+		Assert.False(Active("VideoForJarPopUp"));
 		Assert.Equal(EnumManager.CollectionMonster.empty, jars[4].myBtn);
 		Run("tap Jar8", "wait 0.2");
 		Assert.True(Active("NoMoney"));

@@ -88,6 +88,7 @@ public class HintTests : TestPrefs
 		Assert.Equal(at, zero.transform.position);
 		Assert.Equal(2, FollowTheHand(10));
 		Assert.True(Active("GoodJobPanel"));
+		Assert.Equal(1, Data.I.leveldone.val);
 	}
 
 	[Fact]

@@ -37,6 +37,9 @@ public class PlayTests : TestPrefs
 		Run("tap LevelButton(Clone)[2]", "wait 0.5");
 		Assert.Equal(TextManager.translate["res_Llock"], UIManager.Instance.textToastLevel.text);
 		Assert.True(Active("LevelsPanel"));
+		Assert.True(Active("ToastLevel"));
+		Run("wait 1.6");
+		Assert.False(Active("ToastLevel"));
 		Run("tap LevelButton(Clone)[1]", "wait 1");
 		Assert.True(Active("InGamePanel"));
 		Assert.Equal("Level 1-2", Game.Instance.GfxlvlTxt[0].text);

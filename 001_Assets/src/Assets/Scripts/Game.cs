@@ -1549,7 +1549,7 @@ public class Game : MonoBehaviour
 
     IEnumerator PlayHint_IE()
     {
-        while (!breakInTutoForSentence && !Win())
+        while (!breakInTutoForSentence && !iWin && !Win())
         {
             IEnumerator ie = Hint();
             while (ie.MoveNext())

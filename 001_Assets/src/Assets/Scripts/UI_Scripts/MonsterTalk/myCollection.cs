@@ -166,9 +166,10 @@ public class myCollection : MonoBehaviour {
 			if(jar[i]==EnumManager.CollectionMonster.empty)
 			{
 				DataSave(Data.I.collectMonsterSize.val,i);
-				break;
+				return;
 			}
 		}
+		UIManager.Instance.MakeSpaceInCollect.SetActive(true);
 	}
 	private void DataSave(int index, int indexOfJar)
 	{

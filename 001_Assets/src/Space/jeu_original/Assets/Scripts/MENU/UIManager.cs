@@ -481,6 +481,7 @@ public class UIManager : MonoBehaviour
     {
         textToastLevel.text = text;
         toastLevel.SetActive(true);
+        StartCoroutine(timeToToastLevel());
     }
     IEnumerator timeToToastLevel()
     {
