@@ -31,7 +31,7 @@ public static class Program
 		PlayerLoop.BeginLoad();
 		switch (scene)
 		{
-			case "Game": GameScene.Build(); break;
+			case "Game": GameScene.Build(); Cloud.CloudSave.Begin(); break;
 			case "SolverTester": ToolScenes.SolverTester(int.Parse(arg ?? "0")); break;
 			case "MonstersSample": ToolScenes.MonstersSample(); break;
 			case "Prototype": ToolScenes.Prototype(); break;

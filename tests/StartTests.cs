@@ -61,4 +61,22 @@ public class StartTests : TestPrefs
 		Assert.Equal(b, GameObject.Find("1 x 0").transform.position);
 		Assert.Equal(a, GameObject.Find("2 x 1").transform.position);
 	}
+
+	[Fact]
+	public void ANewPhoneGetsTheCloudsCopyBackThenKeepsItsOwn()
+	{
+		StartAt(2);
+		Run("tap Play", "wait 1", "tap LevelButton(Clone)[2]", "wait 1", "key g", "wait 7", "tap NextLevel", "wait 1", "key g", "wait 7");
+		Assert.Equal(6, Data.I.totalAdn.val);
+		string levels = PlayerPrefs.GetString("currentLevel"), dna = PlayerPrefs.GetString("numberOfAdnByLvl");
+		File.Delete(PlayerPrefs.file);
+		PlayerPrefs.Reload();
+		Assert.Contains("Cloud: restored the cloud's copy", Printed(() => Program.Start("Game", null)));
+		Run("wait 1");
+		Assert.Equal("6", UIManager.Instance.homePanel.GetComponentInChildren<TotalStarsTxt>().txt.text);
+		Assert.Equal(levels, PlayerPrefs.GetString("currentLevel"));
+		Assert.Equal(dna, PlayerPrefs.GetString("numberOfAdnByLvl"));
+		PlayerPrefs.Reload();
+		Assert.Contains("Cloud: kept the phone's copy", Printed(() => Program.Start("Game", null)));
+	}
 }

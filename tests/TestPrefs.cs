@@ -13,6 +13,8 @@ public abstract class TestPrefs
 		PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "game-tests", GetType().Name + ".prefs");
 		PlayerPrefs.Reload();
 		PlayerPrefs.DeleteAll();
+		Cloud.CloudSave.file = Path.ChangeExtension(PlayerPrefs.file, ".cloud");
+		File.Delete(Cloud.CloudSave.file);
 	}
 
 	/// <summary>Runs the commands as the player types them; no script may have thrown.</summary>

@@ -1,7 +1,9 @@
-// Stand-in for the cloud-save plug-in (Cloud.* and CloudUtils): no cloud service here; only the types the game's CloudBag builds on.
+// Stand-in for the cloud-save plug-in (Cloud.* and CloudUtils): the types the game's CloudBag builds on; each
+// saved value is written as little-endian ints and read back into its preference (CloudSave.cs uses them).
 using System;
 using System.Buffers.Binary;
 using System.Collections.Generic;
+using System.IO;
 
 namespace Cloud
 {
@@ -15,24 +17,38 @@ namespace Cloud
 
 	public abstract class OverridableData
 	{
+		internal abstract void Write(BinaryWriter w);
+		/// <summary>Puts the value saved at offset back into the preference.</summary>
+		internal abstract void Read(byte[] data, int offset);
+		internal static int Int(byte[] data, int offset) { return BinaryPrimitives.ReadInt32LittleEndian(new ReadOnlySpan<byte>(data, offset, 4)); }
 	}
 
 	public class OverridableTransaction : OverridableData
 	{
 		public readonly PlayerPreferenceTransaction pref;
 		public OverridableTransaction(PlayerPreferenceTransaction pref) { this.pref = pref; }
+		internal override void Write(BinaryWriter w) { w.Write(pref.val); w.Write(pref.spent); }
+		internal override void Read(byte[] data, int offset)
+		{
+			pref.val = (int)CloudUtils.GetTransactionVal(data, offset);
+			pref.spent = (int)CloudUtils.GetTransactionSpent(data, offset);
+		}
 	}
 
 	public class OverridablePlayerPrefBool : OverridableData
 	{
 		public readonly PlayerPreferenceBool pref;
 		public OverridablePlayerPrefBool(PlayerPreferenceBool pref) { this.pref = pref; }
+		internal override void Write(BinaryWriter w) { w.Write(pref.val ? 1 : 0); }
+		internal override void Read(byte[] data, int offset) { pref.val = Int(data, offset) != 0; }
 	}
 
 	public class OverridablePlayerPref : OverridableData
 	{
 		public readonly PlayerPreference pref;
 		public OverridablePlayerPref(PlayerPreference pref) { this.pref = pref; }
+		internal override void Write(BinaryWriter w) { w.Write(pref.val); }
+		internal override void Read(byte[] data, int offset) { pref.val = Int(data, offset); }
 	}
 
 	public class OverridablePlayerPrefArrayInt : OverridableData
@@ -46,6 +62,8 @@ namespace Cloud
 			this.size = size;
 			this.defaultValue = defaultValue;
 		}
+		internal override void Write(BinaryWriter w) { for (int i = 0; i < size; i++) w.Write(pref[i]); }
+		internal override void Read(byte[] data, int offset) { for (int i = 0; i < size; i++) pref[i] = Int(data, offset + 4 * i); }
 	}
 
 	public class OverridablePlayerPrefArrayBool : OverridableData
@@ -59,6 +77,8 @@ namespace Cloud
 			this.size = size;
 			this.defaultValue = defaultValue;
 		}
+		internal override void Write(BinaryWriter w) { for (int i = 0; i < size; i++) w.Write(pref[i] ? 1 : 0); }
+		internal override void Read(byte[] data, int offset) { for (int i = 0; i < size; i++) pref[i] = Int(data, offset + 4 * i) != 0; }
 	}
 
 	public class OverridablePlayerPrefArray2DInt : OverridableData
@@ -73,6 +93,16 @@ namespace Cloud
 			this.size1 = size1;
 			this.size2 = size2;
 			this.defaultValue = defaultValue;
+		}
+		internal override void Write(BinaryWriter w)
+		{
+			for (int i = 0; i < size1; i++)
+				for (int j = 0; j < size2; j++) w.Write(pref[i, j]);
+		}
+		internal override void Read(byte[] data, int offset)
+		{
+			for (int i = 0; i < size1; i++)
+				for (int j = 0; j < size2; j++) pref[i, j] = Int(data, offset + 4 * (i * size2 + j));
 		}
 	}
 }

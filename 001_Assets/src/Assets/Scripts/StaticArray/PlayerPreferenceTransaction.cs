@@ -32,6 +32,7 @@ public class PlayerPreferenceTransaction
 	public int spent
 	{
 		get { return PlayerPrefs.GetInt(key + "_spent", 0); }
+		set { PlayerPrefs.SetInt(key + "_spent", value); PlayerPrefs.Save(); }
 	}
 
 	public void addOnChange(Action a)
