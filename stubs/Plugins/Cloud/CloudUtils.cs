@@ -20,7 +20,6 @@ namespace Cloud
 		internal abstract void Write(BinaryWriter w);
 		/// <summary>Puts the value saved at offset back into the preference.</summary>
 		internal abstract void Read(byte[] data, int offset);
-		internal static int Int(byte[] data, int offset) { return BinaryPrimitives.ReadInt32LittleEndian(new ReadOnlySpan<byte>(data, offset, 4)); }
 	}
 
 	public class OverridableTransaction : OverridableData
@@ -40,7 +39,7 @@ namespace Cloud
 		public readonly PlayerPreferenceBool pref;
 		public OverridablePlayerPrefBool(PlayerPreferenceBool pref) { this.pref = pref; }
 		internal override void Write(BinaryWriter w) { w.Write(pref.val ? 1 : 0); }
-		internal override void Read(byte[] data, int offset) { pref.val = Int(data, offset) != 0; }
+		internal override void Read(byte[] data, int offset) { pref.val = CloudUtils.Int(data, offset) != 0; }
 	}
 
 	public class OverridablePlayerPref : OverridableData
@@ -48,7 +47,7 @@ namespace Cloud
 		public readonly PlayerPreference pref;
 		public OverridablePlayerPref(PlayerPreference pref) { this.pref = pref; }
 		internal override void Write(BinaryWriter w) { w.Write(pref.val); }
-		internal override void Read(byte[] data, int offset) { pref.val = Int(data, offset); }
+		internal override void Read(byte[] data, int offset) { pref.val = CloudUtils.Int(data, offset); }
 	}
 
 	public class OverridablePlayerPrefArrayInt : OverridableData
@@ -63,7 +62,7 @@ namespace Cloud
 			this.defaultValue = defaultValue;
 		}
 		internal override void Write(BinaryWriter w) { for (int i = 0; i < size; i++) w.Write(pref[i]); }
-		internal override void Read(byte[] data, int offset) { for (int i = 0; i < size; i++) pref[i] = Int(data, offset + 4 * i); }
+		internal override void Read(byte[] data, int offset) { for (int i = 0; i < size; i++) pref[i] = CloudUtils.Int(data, offset + 4 * i); }
 	}
 
 	public class OverridablePlayerPrefArrayBool : OverridableData
@@ -78,7 +77,7 @@ namespace Cloud
 			this.defaultValue = defaultValue;
 		}
 		internal override void Write(BinaryWriter w) { for (int i = 0; i < size; i++) w.Write(pref[i] ? 1 : 0); }
-		internal override void Read(byte[] data, int offset) { for (int i = 0; i < size; i++) pref[i] = Int(data, offset + 4 * i) != 0; }
+		internal override void Read(byte[] data, int offset) { for (int i = 0; i < size; i++) pref[i] = CloudUtils.Int(data, offset + 4 * i) != 0; }
 	}
 
 	public class OverridablePlayerPrefArray2DInt : OverridableData
@@ -102,7 +101,7 @@ namespace Cloud
 		internal override void Read(byte[] data, int offset)
 		{
 			for (int i = 0; i < size1; i++)
-				for (int j = 0; j < size2; j++) pref[i, j] = Int(data, offset + 4 * (i * size2 + j));
+				for (int j = 0; j < size2; j++) pref[i, j] = CloudUtils.Int(data, offset + 4 * (i * size2 + j));
 		}
 	}
 }
@@ -112,11 +111,17 @@ public static class CloudUtils
 {
 	public static long GetTransactionVal(byte[] data, int offset)
 	{
-		return BinaryPrimitives.ReadInt32LittleEndian(new ReadOnlySpan<byte>(data, offset, 4));
+		return Int(data, offset);
 	}
 
 	public static long GetTransactionSpent(byte[] data, int offset)
 	{
-		return BinaryPrimitives.ReadInt32LittleEndian(new ReadOnlySpan<byte>(data, offset + 4, 4));
+		return Int(data, offset + 4);
+	}
+
+	/// <summary>A little-endian int of the saved bytes.</summary>
+	internal static int Int(byte[] data, int offset)
+	{
+		return BinaryPrimitives.ReadInt32LittleEndian(new ReadOnlySpan<byte>(data, offset, 4));
 	}
 }
