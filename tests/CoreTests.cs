@@ -38,19 +38,25 @@ public class TriangulateTests
 	[Fact]
 	public void ConcavePolygonGivesTrianglesCoveringIt()
 	{
-		Polygon p = new Polygon();
-		foreach (float[] v in new[] { new[] { 0f, 0f }, new[] { 4f, 0f }, new[] { 4f, 4f }, new[] { 2f, 1f }, new[] { 0f, 4f } })
-			p.Add(v[0], v[1]);
-		Polygon t = p.Triangulate();
-		Assert.Equal(3 * 3, t.Count);
-		float area = 0;
-		for (int i = 0; i < t.Count; i += 3)
+		// five corners, and four whose corner 1 is reflex
+		float[][] five = { new[] { 0f, 0f }, new[] { 4f, 0f }, new[] { 4f, 4f }, new[] { 2f, 1f }, new[] { 0f, 4f } };
+		float[][] four = { new[] { 0f, 0f }, new[] { 2f, 1f }, new[] { 4f, 0f }, new[] { 2f, 4f } };
+		foreach (float[][] corners in new[] { five, four })
 		{
-			Polygon tri = new Polygon();
-			tri.Add(t[i]); tri.Add(t[i + 1]); tri.Add(t[i + 2]);
-			area += Mathf.Abs(tri.Area);
+			Polygon p = new Polygon();
+			foreach (float[] v in corners)
+				p.Add(v[0], v[1]);
+			Polygon t = p.Triangulate();
+			Assert.Equal((corners.Length - 2) * 3, t.Count);
+			float area = 0;
+			for (int i = 0; i < t.Count; i += 3)
+			{
+				Polygon tri = new Polygon();
+				tri.Add(t[i]); tri.Add(t[i + 1]); tri.Add(t[i + 2]);
+				area += Mathf.Abs(tri.Area);
+			}
+			Assert.Equal(Mathf.Abs(p.Area), area, 3);
 		}
-		Assert.Equal(Mathf.Abs(p.Area), area, 3);
 	}
 }
 

@@ -57,12 +57,16 @@ namespace UnityEngine.Triangulation
 
       if (n == 4)
       {
-        pg.Add(this.Points[0]);
-        pg.Add(this.Points[1]);
-        pg.Add(this.Points[2]);
-        pg.Add(this.Points[2]);
-        pg.Add(this.Points[3]);
-        pg.Add(this.Points[0]);
+        /* the diagonal 0-2 when it has 1 and 3 on either side, else 1-3 */
+        Point a = this.Points[0], c = this.Points[2];
+        int d = ((c.x - a.x) * (this.Points[1].y - a.y) - (c.y - a.y) * (this.Points[1].x - a.x))
+              * ((c.x - a.x) * (this.Points[3].y - a.y) - (c.y - a.y) * (this.Points[3].x - a.x)) < 0.0f ? 0 : 1;
+        pg.Add(this.Points[d]);
+        pg.Add(this.Points[d + 1]);
+        pg.Add(this.Points[d + 2]);
+        pg.Add(this.Points[d + 2]);
+        pg.Add(this.Points[(d + 3) % 4]);
+        pg.Add(this.Points[d]);
         return(pg);
       }
 
