@@ -17,7 +17,9 @@ public static class ToolScenes
 		// its camera shows the 640 x 960 pixels around the point where the sample puts the monster
 		GameObject cam = new GameObject("Main Camera");
 		cam.transform.position = new Vector3(320, 480, -10);
-		cam.AddComponent<Camera>().orthographicSize = 480;
+		Camera c = cam.AddComponent<Camera>();
+		c.orthographic = true;
+		c.orthographicSize = 480;
 		new GameObject("MonstersSample").AddComponent<MonstersSample>();
 	}
 
