@@ -26,6 +26,10 @@ public class DecorTests : TestPrefs
 		Run("wait 0.1");
 		Assert.Equal(first, mesh.vertices);
 		Assert.Contains("CrackedGlass @(320,630) mesh=", Program.Show(Machine(1).gameObject));
+		// the glass texture spans the 400 x 400 box from its bottom left corner
+		float left = first.Min(v => v.x), bottom = first.Min(v => v.y);
+		for (int i = 0; i < first.Length; i++)
+			Assert.Equal(new Vector2((first[i].x - left) / 400, (first[i].y - bottom) / 400), mesh.uv[i]);
 	}
 
 	[Fact]
@@ -38,6 +42,13 @@ public class DecorTests : TestPrefs
 		Assert.Equal(new Vector2(0, 1), middle.uv[0]);
 		Assert.Equal(new Vector2(-1.6f, 1), left.uv[0]);
 		Assert.Equal(new Vector2(-0.6f, 1), left.uv[1]);
+		// clipped at half its height, it shows the texture's lower half
+		MonsterLoopedBg bg = Machine(1).GetComponentInChildren<MonsterLoopedBg>();
+		typeof(MonsterLoopedBg).GetField("_clippingY", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(bg, 0.5f);
+		bg.Dirty = true;
+		Run("wait 0.1");
+		Assert.Equal(0.5f, (middle.vertices[0].y - middle.vertices[3].y) / 400, 4);
+		Assert.Equal(0.5f, middle.uv[0].y - middle.uv[3].y, 4);
 	}
 
 	// ---- the levels screen
@@ -78,7 +89,9 @@ public class DecorTests : TestPrefs
 		Run("tap Back");
 		Assert.True(Active("BlackWindows"));
 		Assert.InRange(black.material.GetFloat("_Cutoff"), 0.85f, 1f);
+		Material wipe = black.material;
 		Run("wait 0.25");
+		Assert.Same(wipe, black.material);
 		Assert.InRange(black.material.GetFloat("_Cutoff"), 0.35f, 0.6f);
 		Run("wait 0.2");
 		Assert.InRange(black.material.GetFloat("_Cutoff"), 0f, 0.15f);

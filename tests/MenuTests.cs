@@ -110,6 +110,11 @@ public class MenuTests : TestPrefs
 		Assert.False(Active("SignedIn"));
 		Assert.Contains("signIn asked", Printed("tap SignIn"));
 		Assert.True(Active("SignIn"));
+		// once the panel's state is gone, an answer of the sign-in no longer touches its objects
+		UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<PlayServicesState>());
+		GameObject.Find("SignedOut").SetActive(false);
+		Run("tap SignIn");
+		Assert.False(Active("SignedOut"));
 		Run("tap CloseGameServices");
 		Assert.False(Active("GameServicesPanel"));
 		Assert.True(Active("Play"));

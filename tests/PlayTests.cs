@@ -40,6 +40,11 @@ public class PlayTests : TestPrefs
 		Assert.True(Active("ToastLevel"));
 		Run("wait 1.6");
 		Assert.False(Active("ToastLevel"));
+		UIManager.Instance.WriteMyToastPack("pack");
+		Run("wait 0.5");
+		Assert.True(Active("ToastPack"));
+		Run("wait 1.6");
+		Assert.False(Active("ToastPack"));
 		Run("tap LevelButton(Clone)[1]", "wait 1");
 		Assert.True(Active("InGamePanel"));
 		Assert.Equal("Level 1-2", Game.Instance.GfxlvlTxt[0].text);

@@ -399,8 +399,8 @@ public class MonsterCrackedBg : MonoBehaviour
 			v[i].x = point.x;
 			v[i].y = point.y;
 
-			u[i].x = horizontalFlip ? (1f - (point.x / w)) : (point.x / w);
-			u[i].y = verticalFlip ? (1f - (point.y / h)) : (point.y / h);
+			u[i].x = horizontalFlip ? (1f - ((point.x - _vsx) / w)) : ((point.x - _vsx) / w);
+			u[i].y = verticalFlip ? (1f - ((point.y - _vsy) / h)) : ((point.y - _vsy) / h);
 
 			c[i] = _color;
 

@@ -65,6 +65,8 @@ public class SwipeLevel : MonoBehaviour
 			if (Mathf.Abs (myPos) > .5f) {
 				mTo.move (myPos > 0 ? 1 : -1);
 			} 
+			myPos = 0;
+			began = false;
 		}
 	}
 }

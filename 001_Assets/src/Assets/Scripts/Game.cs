@@ -1612,6 +1612,10 @@ public class Game : MonoBehaviour
         {
             bool moveInGrill = false;
             List<Slot> _lSlotForHint = gls();
+            if (!cartridgeMode && _lSlotForHint.Count == 0)
+            {
+                yield break;
+            }
             Slot _slot = null;
             if (!cartridgeMode || _lSlotForHint.Count > 0)
             {

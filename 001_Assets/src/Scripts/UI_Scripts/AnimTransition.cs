@@ -10,11 +10,14 @@ public class AnimTransition : MonoBehaviour {
 	public AnimationCurve curve = AnimationCurve.Linear (0f, 0f, 1f, 1f);
 	public float time = 0.5f;
 	public float delay = 1.0f;
+	private Material _mat;
 	private Material mat{
 		get{
-			Material m = new Material(GetComponent<Image>().material);
-			GetComponent<Image>().material = m;
-			return m;
+			if (_mat == null) {
+				_mat = new Material(GetComponent<Image>().material);
+				GetComponent<Image>().material = _mat;
+			}
+			return _mat;
 		}
 	}
 	public void Init()

@@ -17,6 +17,12 @@ public class PlayServicesState : MonoBehaviour {
 		checkState();
 	}
 
+	void OnDestroy () {
+		CollectionEventManager.eventGameServices_onSignInSucceeded -= checkState;
+		CollectionEventManager.eventGameServices_onSignInCanceled -= checkState;
+		CollectionEventManager.eventGameServices_onSignInFailed -= checkState;
+	}
+
 	void checkState(){
 		bool isIn = GameServices.isSignedIn();
 		foreach (GameObject go in signedInGo){

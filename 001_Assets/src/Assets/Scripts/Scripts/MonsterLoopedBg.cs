@@ -340,8 +340,8 @@ public class MonsterLoopedBg : MonoBehaviour
 			_vey = frameHeight;
 		}
 		
-		_vey *= 1.0f - _clippingY;
-		ey *= 1.0f - _clippingY;
+		_vey = _vsy + (_vey - _vsy) * (1.0f - _clippingY);
+		ey = sy + (ey - sy) * (1.0f - _clippingY);
 		
 		Vector3[] vertices = 
 		{

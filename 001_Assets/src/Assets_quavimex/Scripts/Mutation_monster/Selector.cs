@@ -171,11 +171,12 @@ public class Selector : MonoBehaviour {
       if (PackMessageAdn.activeSelf){
         PackMessageAdn.SetActive(false);
       }
-      txtLevel.text = namePack [pack.idPack - 1];
+      MachineName(pack);
       StopGenerate();
       StartCoroutine(_generate = GenerateLvl(pack));
     } else {
 			// MESSAGE POUR ACHETER LE PACK 
+      StopGenerate();
       mTo.liquidImg[1].fillAmount = 1;
       if (pack.idPack <= ImgPack.Length) {
         PackLock.sprite = ImgPack[pack.idPack - 1];

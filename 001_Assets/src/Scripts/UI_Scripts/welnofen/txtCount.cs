@@ -14,7 +14,7 @@ public class txtCount : MonoBehaviour {
 	public void Update(){
 		myTransform.localScale=new Vector3(1.8f/transform.parent.localScale.x,1.8f/transform.parent.localScale.y,1.8f/transform.parent.localScale.z);
 	
-		myTransform.localPosition = new Vector3(pos.x,pos.y,transform.position.z);
+		myTransform.localPosition = new Vector3(pos.x,pos.y,transform.localPosition.z);
 	}
 
 

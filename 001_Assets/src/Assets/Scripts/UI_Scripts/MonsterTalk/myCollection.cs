@@ -267,7 +267,7 @@ public class myCollection : MonoBehaviour {
 			{
 				Gj.makeSpace=makeSpace;
 				UIManager.Instance.BackToGoodJobFromGallery();
-				for(int i=1;i<Data.I.collectMonsterSize.val;i++)
+				for(int i=0;i<Data.I.collectMonsterSize.val;i++)
 				{
 					if(Data.I.collectMonster[i]==Game.Instance.IdTypeOfMonster )
 					{

@@ -468,7 +468,7 @@ public class UIManager : MonoBehaviour
     public void WriteMyToastPack(string text)
     {
         textToastPack.text = text;
-        
+        StartCoroutine(timeToToastPack());
     }
     
     IEnumerator timeToToastPack()
