@@ -231,7 +231,7 @@ public class Slot : MonoBehaviour
     void CreateEye(float percentagePosX, float percentagePosY, float percentageScale)
     {
 
-        GameObject go = Instantiate(eyes) as GameObject;
+        GameObject go = Instantiate(eyes);
         go.transform.parent = myGo.transform;
         go.transform.localPosition = new Vector3(myBoxColl.size.x * percentagePosX, myBoxColl.size.y * percentagePosY, -3);
         go.transform.localScale = new Vector3(percentageScale, percentageScale, 1);

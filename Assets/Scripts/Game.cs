@@ -250,10 +250,10 @@ public class Game : MonoBehaviour
                 if (_selected != null && _selected.playableCreature)
                 {
                     Vector2 v = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                    Vector3 dragforce = (Vector3)(v - _mp);
-                    Vector3 convrocket = _selected.myRoot.lossyScale;
+                    Vector3 dragforce = v - _mp;
+                    Vector3 rootScale = _selected.myRoot.lossyScale;
                     Slot s = _selected;
-                    Vector3 pos = _selected.transform.localPosition + new Vector3(dragforce.x / convrocket.x, dragforce.y / convrocket.y, 0f);
+                    Vector3 pos = _selected.transform.localPosition + new Vector3(dragforce.x / rootScale.x, dragforce.y / rootScale.y, 0f);
                     _selected.transform.localPosition = pos;
                     s.origine = pos;
                     _mp = v;
@@ -492,7 +492,7 @@ public class Game : MonoBehaviour
             flubyCartouche[i].GetComponent<PopFluby>().ChangeColorOfFluby(colorSelect);
         }
 
-        Vector2 v = (Vector2)size;
+        Vector2 v = size;
         float h = v.y;
         float w = v.x / v.y;
         float rangeX = maxx - minx + smallerX;
@@ -604,7 +604,7 @@ public class Game : MonoBehaviour
             }
         }
 
-        Vector2 v = (Vector2)size;
+        Vector2 v = size;
         float h = v.y;
         float w = v.x / v.y;
         // Facilit_e compréhension code.
@@ -887,7 +887,7 @@ public class Game : MonoBehaviour
         //Reverce the ChangeRectForGame() function.
         Vector3 invserseScale = new Vector3(1 / empty.transform.lossyScale.x, 1 / empty.transform.lossyScale.y, 1 / empty.transform.lossyScale.z);
         empty.myBoxColl.size = Vector2.Scale(Vector2.Scale(CartrigeRect.transform.lossyScale, invserseScale),CartrigeRect.size);
-        empty.myBoxColl.offset = (Vector2)empty.transform.InverseTransformPoint(CartrigeRect.transform.TransformPoint(CartrigeRect.offset));
+        empty.myBoxColl.offset = empty.transform.InverseTransformPoint(CartrigeRect.transform.TransformPoint(CartrigeRect.offset));
     }
     //// Use to Change collider when an empty is in the Gride.
     private void ChangeRectForGame(Slot empty)
@@ -1561,7 +1561,7 @@ public class Game : MonoBehaviour
         }
     }
 
-    List<Slot> gls()
+    List<Slot> slotsNotOnHint()
     {
         List<Slot> _lSlotForHint = new List<Slot>(_listSlot).FindAll(x => x.node >= 0);
 
@@ -1581,7 +1581,7 @@ public class Game : MonoBehaviour
         return _lSlotForHint;
     }
 
-    int gls2()
+    int firstHintNotFilled()
     {
         List<Slot> _lSlotForHint = new List<Slot>(_listSlot).FindAll(x => x.node >= 0);
 
@@ -1602,7 +1602,7 @@ public class Game : MonoBehaviour
 
     IEnumerator Hint()
     {
-        if (_indexTextTutoBeforeMove == _sentenceIndex && tutoIsPlaying && gls2() != _indiceC)
+        if (_indexTextTutoBeforeMove == _sentenceIndex && tutoIsPlaying && firstHintNotFilled() != _indiceC)
         {
             UIManager.Instance.StartTxt(_indexTextTutoBeforeMove);
             breakInTutoForSentence = true;
@@ -1611,7 +1611,7 @@ public class Game : MonoBehaviour
         else
         {
             bool moveInGrill = false;
-            List<Slot> _lSlotForHint = gls();
+            List<Slot> _lSlotForHint = slotsNotOnHint();
             if (!cartridgeMode && _lSlotForHint.Count == 0)
             {
                 yield break;
@@ -1641,7 +1641,7 @@ public class Game : MonoBehaviour
 
             if (_slot == null)
             {
-                int id = gls2();
+                int id = firstHintNotFilled();
                 if (id != _indiceC)
                 {
                     chooseIdText();

@@ -113,7 +113,7 @@ public class GoodJob : MonoBehaviour {
             infoGoodJobPanel.SetActive(true);
             yield return new WaitForSeconds(0.5f);
             for (int i = 0; i < _adnCollected; i++) {
-                GameObject go = Instantiate(AdnCoins, AdnCoinsStartPos.transform.position, Quaternion.identity) as GameObject;
+                GameObject go = Instantiate(AdnCoins, AdnCoinsStartPos.transform.position, Quaternion.identity);
                 go.GetComponent<AdnAnimGoodJob>().Init(AdnCoinsStartPos, AdnCoinsEndPos, parentForAdn, adnCounterScript);
                 yield return new WaitForSeconds(0.25f);
             }

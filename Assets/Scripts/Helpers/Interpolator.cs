@@ -61,7 +61,7 @@ namespace Interpolators
 
         public override float Interpolate(float input)
         {
-            float f = (float)(-Mathf.Cos(Mathf.Sqrt(stiffness / mass) * input + phase + Mathf.PI) * (1.0f - input) * amplitude);
+            float f = -Mathf.Cos(Mathf.Sqrt(stiffness / mass) * input + phase + Mathf.PI) * (1.0f - input) * amplitude;
             return bounce ? 1 - Mathf.Abs(f) : 1 - f;
         }
     }
@@ -84,9 +84,9 @@ namespace Interpolators
         {
             if (factor == 1) /* Optimization for speed. */
 
-                return (float)(1.0f - (1.0f - input) * (1.0f - input));
+                return 1.0f - (1.0f - input) * (1.0f - input);
             else
-                return (float)(1.0f - Mathf.Pow((1.0f - input), 2.0f * factor));
+                return 1.0f - Mathf.Pow((1.0f - input), 2.0f * factor);
         }
     }
 
@@ -118,9 +118,9 @@ namespace Interpolators
         public override float Interpolate(float input)
         {
             if (factor == 1) /* Optimization for speed. */
-                return (float)(input * input);
+                return input * input;
             else
-                return (float)Mathf.Pow(input, 2.0f * factor);
+                return Mathf.Pow(input, 2.0f * factor);
         }
     }
 }

@@ -59,12 +59,12 @@ public class RandomEx
 
   private double Sample()
   {
-    return ((double)IntegerSample() * (1.0 / MBIG));
+    return (IntegerSample() * (1.0 / MBIG));
   }
 
   private double DoubleSample()
   {
-    return ((double)IntegerSample() * (4.6566128752458E-10));
+    return (IntegerSample() * (4.6566128752458E-10));
   }
 
   public int	Next(int maxValue)

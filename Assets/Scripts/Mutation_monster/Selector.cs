@@ -24,7 +24,7 @@ public class Selector : MonoBehaviour {
 	private int _numPack;
 	private UIManager _ui;
   private const int numberX = 4;
-  private const float numberFX = (float)numberX + .5f;
+  private const float numberFX = numberX + .5f;
   private float numberY { get { return Mathf.Ceil(_numLevel/ (float)numberX); } }
 	private float decY { get {return 0;} }
 
@@ -133,8 +133,8 @@ public class Selector : MonoBehaviour {
 
 	void LoadLevel(GameObject parentLevel, List<ButtonForSelector> levelTab ){
 		for (float y = 0; y < numberY; y++) {
-			for (float x = 0; x < 4f; x++) {
-        if (y * 4 + x > _numLevel + 4) break;
+			for (float x = 0; x < numberX; x++) {
+        if (y * numberX + x > _numLevel + 4) break;
 				GameObject myNewLevel = Instantiate (prefabButton);
 				Image myImageLevel = myNewLevel.GetComponent<Image> ();
 				myNewLevel.transform.SetParent (parentLevel.transform);

@@ -183,17 +183,17 @@ public class MoveTo : MonoBehaviour {
     }
 
     void SwapImgR(Image[] img) {
-        Image pirate = img[0];
+        Image tmp = img[0];
         img[0] = img[1];
         img[1] = img[2];
-        img[2] = pirate;
+        img[2] = tmp;
     }
 
     void SwapImgL(Image[] img) {
-        Image pirate = img[2];
+        Image tmp = img[2];
         img[2] = img[1];
         img[1] = img[0];
-        img[0] = pirate;
+        img[0] = tmp;
     }
 
     void ChangeImgBackgroundR() {
@@ -251,51 +251,51 @@ public class MoveTo : MonoBehaviour {
     }
 
    void SwapRectR(RectTransform[] rect) {
-        RectTransform pirate = rect[0];
+        RectTransform tmp = rect[0];
         rect[0] = rect[1];
         rect[1] = rect[2];
-        rect[2] = pirate;
+        rect[2] = tmp;
         rect[2].position = _rightPos;
    }
 
    void SwapRectL(RectTransform[] rect) {
-        RectTransform pirate = rect[2];
+        RectTransform tmp = rect[2];
         rect[2] = rect[1];
         rect[1] = rect[0];
-        rect[0] = pirate;
+        rect[0] = tmp;
         rect[0].position = _leftPos;
    }
 
     void SwapTxtR(Text[] txt)
     {
-        Text pirate = txt[0];
+        Text tmp = txt[0];
         txt[0] = txt[1];
         txt[1] = txt[2];
-        txt[2] = pirate;
+        txt[2] = tmp;
     }
 
     void SwapTxtL(Text[] txt)
     {
-        Text pirate = txt[2];
+        Text tmp = txt[2];
         txt[2] = txt[1];
         txt[1] = txt[0];
-        txt[0] = pirate;
+        txt[0] = tmp;
     }
 
     void SwapMonstreR(PopMonster[] monster)
     {
-        PopMonster pirate = monster[0];
+        PopMonster tmp = monster[0];
         monster[0] = monster[1];
         monster[1] = monster[2];
-        monster[2] = pirate;
+        monster[2] = tmp;
     }
 
     void SwapMonstreL(PopMonster[] monster)
     {
-        PopMonster pirate = monster[2];
+        PopMonster tmp = monster[2];
         monster[2] = monster[1];
         monster[1] = monster[0];
-        monster[0] = pirate;
+        monster[0] = tmp;
     }
 
     void ChangemonsterAndTxtR() {

@@ -26,10 +26,10 @@ public class CloudBag : Cloud.DataBag
 			return d;
 		}
 	}
-	public override bool OverrideValues(byte[] datasss, Dictionary<string, int> offsets, Dictionary<string, int> lengths)
+	public override bool OverrideValues(byte[] bytes, Dictionary<string, int> offsets, Dictionary<string, int> lengths)
 	{
 		int index = offsets["Money"];
-		long cloudTransaction = CloudUtils.GetTransactionVal(datasss, index)+CloudUtils.GetTransactionSpent(datasss, index);
+		long cloudTransaction = CloudUtils.GetTransactionVal(bytes, index)+CloudUtils.GetTransactionSpent(bytes, index);
 		return cloudTransaction > Data.I.totalAdn.val+Data.I.totalAdn.spent;
 	}
 	public override void register_onchange(Action onchange)
